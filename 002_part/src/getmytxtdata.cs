@@ -1,0 +1,50 @@
+using UnityEngine;
+
+/* txt version */
+
+public class getmytxtdata : MonoBehaviour 
+{
+	public TextAsset asset;
+	
+	private string [] datarr;
+	private GUISkin mUISkin;
+	
+	private float iconWidth = (Screen.width-2.0f*30.0f)/4.0f;
+	private float labelHeight;
+ 	
+
+	void Start() 
+	{
+		mUISkin = Resources.Load("UserInterface/ButtonSkins") as GUISkin;
+		// Same layout as the PHP version: alternating button and label text, semicolon separated.
+		datarr=asset.text.Split(";"[0]);
+	}
+	
+	void OnGUI(){
+		GUI.skin = mUISkin;
+		
+		int num=0;
+		int j = 0;
+		
+		labelHeight=iconWidth/2; //half of iconWidth
+		
+		// Four pairs per row; the label sits below its button, half an icon tall.
+		for(int i =0;i<datarr.Length-1;i++){
+			
+			if(i%8==0){ 
+				j++; 
+				num=0; 
+			}
+			if(i%2==0)
+			{ 	
+				if (GUI.Button(new Rect(iconWidth*num+30.0f,iconWidth*(j-1)+30.0f+labelHeight*j,iconWidth,iconWidth),""+datarr[i])){
+					Application.LoadLevel("3-LoadingScene");
+				}
+				
+				GUI.Label(new Rect(iconWidth*num+30.0f,iconWidth*j+30.0f+labelHeight*j,iconWidth,iconWidth), ""+datarr[i+1]);
+
+				num++;
+			}
+		}
+	}
+}
