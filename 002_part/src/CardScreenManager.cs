@@ -21,7 +21,7 @@ public class CardScreenManager : MonoBehaviour {
 
 	void Awake(){
 		// Awake runs before Start, so the saved ID replaces the default before any GUI pass.
-		ABF_sID		= PlayerPrefs.GetString("ScanARID");
+		ABF_sID		= PlayerPrefs.GetString("ScanARID", ABF_sID);
 	}
 
 	void OnGUI () {
