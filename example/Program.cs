@@ -4,6 +4,7 @@ using System;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
+using Vuforia;
 
 public static class Program
 {
@@ -41,6 +42,18 @@ public static class Program
                     phase = TouchPhase.Moved
                 }).ToArray();
                 break;
+            case "press" when words.Length == 2:
+                VirtualButtonAbstractBehaviour.Press(words[1]);
+                break;
+            case "found" when words.Length == 2:
+                TrackableBehaviour.SetStatus(words[1], TrackableBehaviour.Status.TRACKED);
+                break;
+            case "lost" when words.Length == 2:
+                TrackableBehaviour.SetStatus(words[1], TrackableBehaviour.Status.NOT_FOUND);
+                break;
+            case "show" when words.Length == 2:
+                Show(GameObject.Find(words[1]), words[1]);
+                return;
             case "frames" when valid && numbers.Length == 1:
                 for (int k = 0; k < numbers[0]; k++) Engine.Frame();
                 return;
@@ -52,6 +65,19 @@ public static class Program
                 return;
         }
         Engine.Frame();
+    }
+
+    static void Show(GameObject shown, string name)
+    {
+        if (shown == null)
+        {
+            Console.WriteLine("no object named " + name);
+            return;
+        }
+        var t = shown.transform;
+        Console.WriteLine(name + ": position " + t.localPosition + " rotation " + t.localRotation + " scale " + t.localScale
+            + (shown.GetComponent<AudioSource>() is AudioSource audio ? (audio.isPlaying ? " audio playing" : " audio stopped") : "")
+            + (shown.GetComponent<Animation>() is Animation animation ? " animation " + (animation.clip ?? "none") : ""));
     }
 }
 
@@ -69,5 +95,53 @@ public static class Scenes
             manager.AMBtn1 = Blank("AMBtn1");
         };
         Engine.Scenes["LoadingScene"] = () => new GameObject("LoadingManager").AddComponent<LoadingManager>().Spinner = Blank("Spinner");
+        Engine.Scenes["U5-VirtualButtons"] = VirtualButtons;
+    }
+
+    // Each page's characters, pages 1 to 6.
+    static readonly string[][] characters =
+    {
+        new[] { "Boy_Standard_pose" },
+        new[] { "Robot_Standard_pose", "Boy_Yeah" },
+        new[] { "Cat_Standard_pose" },
+        new[] { "Chameleon_Standard_pose", "Boy_Thinking" },
+        new[] { "Bird_Flying", "Hippo_Standard_pose" },
+        new[] { "Bird_Standard_pose", "Cat_left_right" },
+    };
+
+    /// <summary>The AR camera with the selfie menu, and six image targets t1..t6.</summary>
+    static void VirtualButtons()
+    {
+        var menu = new GameObject("ARCamera").AddComponent<SelfieMenuManager>();
+        menu.iconRotate = Blank("iconRotate");
+        menu.iconCam = Blank("iconCam");
+        menu.iconMenu0 = Blank("iconMenu0");
+        menu.iconMenu1 = Blank("iconMenu1");
+        menu.iconMenu2 = Blank("iconMenu2");
+        for (int n = 1; n <= 6; n++)
+        {
+            var target = new GameObject("ImageTarget" + n);
+            target.AddComponent<TrackableBehaviour>().TrackableName = "t" + n;
+            target.AddComponent<DefaultTrackableEventHandler>();
+            target.AddComponent<VirtualButtonEventHandler>();
+            for (int b = 1; b <= 3; b++)
+                Child(target, "vb" + n + b).AddComponent<VirtualButtonBehaviour>().VirtualButtonName = "vb" + n + b;
+            Child(target, "D" + n);
+            foreach (var audio in new[] { "e" + n + "1", "e" + n + "2", "e" + n + "3", "t" + n + "1" })
+                Child(target, audio).AddComponent<AudioSource>();
+            foreach (var name in characters[n - 1])
+            {
+                var character = Child(target, name);
+                character.AddComponent<Animation>();
+                character.AddComponent<fingeroll>();
+            }
+        }
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        var child = new GameObject(name);
+        child.transform.parent = parent.transform;
+        return child;
     }
 }

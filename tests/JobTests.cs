@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using Vuforia;
 using Xunit;
 
 // The engine stand-in is static: one test at a time.
@@ -54,5 +55,83 @@ public class JobTests
         Assert.Equal(1, Printed("level: no scene named NoSuchLevel"));
         Assert.Equal(Time.frameCount - 1, Engine.Draws.Single().rotation / 4);
         CardScreenManager.LScene = "U5-VirtualButtons";
+    }
+
+    static GameObject Find(string name) => GameObject.Find(name);
+    static bool Playing(string name) => Find(name).GetComponent<AudioSource>().isPlaying;
+
+    [Fact]
+    public void VirtualButtonsPlayTheirClipAndParkOrBringTheCharacters()
+    {
+        Program.Start("U5-VirtualButtons");
+        Program.Do("press vb12");
+        Program.Do("press vb11");
+        Assert.True(Playing("e11"));
+        Assert.False(Playing("e12") || Playing("e13"));
+        Assert.Equal(new Vector3(0.15f, 0, 0.2f), Find("D1").transform.localPosition);
+        Assert.Equal(new Vector3(0, 20, 0), Find("Boy_Standard_pose").transform.localPosition);
+
+        Program.Do("press vb13");
+        Assert.Equal(new Vector3(0, 20, 0), Find("D1").transform.localPosition);
+        Assert.False(Playing("e11") || Playing("e12"));
+        Assert.True(Playing("e13"));
+        Assert.Equal(new Vector3(0, 0, 0.15f), Find("Boy_Standard_pose").transform.localPosition);
+        Assert.Equal("boy_dance", Find("Boy_Standard_pose").GetComponent<Animation>().clip);
+
+        Program.Do("press vb23");
+        Assert.Equal(1.6f, Find("Robot_Standard_pose").GetComponent<Animation>()["robot_jump"].speed);
+
+        string before = output.ToString();
+        Program.Do("press vb71");
+        Assert.Equal(before, output.ToString());
+    }
+
+    [Fact]
+    public void SelfieMenuSwitchesTheCameraSavesAScreenshotAndPlaysTrackedPages()
+    {
+        Program.Start("U5-VirtualButtons");
+        Program.Do("tap 700 1800");
+        Assert.Contains("camera: stopped\ncamera: CAMERA_FRONT\ncamera: started\n", output.ToString());
+        Assert.Equal(CameraDevice.CameraDirection.CAMERA_FRONT, CameraDevice.Instance.Direction);
+        Program.Do("tap 700 1800");
+        Assert.Equal(CameraDevice.CameraDirection.CAMERA_BACK, CameraDevice.Instance.Direction);
+        Assert.True(CameraDevice.Instance.Running);
+
+        if (Directory.Exists("ScreenshotApp")) Directory.Delete("ScreenshotApp", true);
+        Program.Do("tap 540 1800");
+        Assert.Equal(1, Printed("screenshot finished saving to ScreenshotApp/MyScreenshot.png"));
+        var png = File.ReadAllBytes("ScreenshotApp/MyScreenshot.png");
+        Assert.Equal(new byte[] { 137, 80, 78, 71, 0, 0, 4, 56, 0, 0, 7, 128 }, png.Take(4).Concat(png.Skip(16).Take(8)));
+
+        Program.Do("tap 300 1800");
+        Program.Do("found t2");
+        Assert.True(DefaultTrackableEventHandler.tm2);
+        Program.Do("tap 300 1800");
+        Program.Do("lost t2");
+        Assert.False(DefaultTrackableEventHandler.tm2);
+        Program.Do("tap 300 1800");
+        Assert.Equal(1, Printed("audio: t21 plays"));
+        Assert.Equal(0, Printed("audio: t11 plays"));
+    }
+
+    [Fact]
+    public void OneFingerTurnsTheCharacterAndTwoFingersZoomIt()
+    {
+        Program.Start("U5-VirtualButtons");
+        var boy = Find("Boy_Standard_pose").transform;
+        string Scale() => string.Join(" ", new[] { boy.localScale.x, boy.localScale.y, boy.localScale.z }.Select(v => v.ToString("0.###")));
+        Program.Do("touch 100 100 30 0");
+        Assert.Equal(-30 * 5 / 60.0, Math.Asin(boy.localRotation.y) * 360 / Math.PI, 4);
+
+        Program.Do("touch 100 100 10 0 200 300 -10 0");
+        Assert.Equal("0.6 0.6 0.6", Scale());
+        Program.Do("touch 100 100 10 0 200 100 -10 0");
+        Assert.Equal("0.6 0.6 0.6", Scale());
+        Program.Do("touch 100 300 10 0 200 100 -10 0");
+        Assert.Equal("1 1 1", Scale());
+        Program.Do("touch 100 300 100 0 200 100 0 0");
+        Assert.Equal("1.8 1.8 1.8", Scale());
+        Program.Do("touch 100 100 100 0 200 300 0 0");
+        Assert.Equal("0.4 0.4 0.4", Scale());
     }
 }
