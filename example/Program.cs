@@ -2,6 +2,7 @@
 // argument names one), runs a frame, then runs one command a line from standard input.
 using System;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Vuforia;
@@ -96,6 +97,9 @@ public static class Scenes
         };
         Engine.Scenes["LoadingScene"] = () => new GameObject("LoadingManager").AddComponent<LoadingManager>().Spinner = Blank("Spinner");
         Engine.Scenes["U5-VirtualButtons"] = VirtualButtons;
+        Engine.Scenes["PhotoList"] = () => new GameObject("getmytxtdata").AddComponent<getmytxtdata>().asset =
+            new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "photolist.txt")));
+        Engine.Scenes["PhotoListPHP"] = () => new GameObject("getmyphpdata").AddComponent<getmyphpdata>();
     }
 
     // Each page's characters, pages 1 to 6.

@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
 using UnityEngine;
 using Vuforia;
 using Xunit;
@@ -133,5 +136,53 @@ public class JobTests
         Assert.Equal("1.8 1.8 1.8", Scale());
         Program.Do("touch 100 100 100 0 200 300 0 0");
         Assert.Equal("0.4 0.4 0.4", Scale());
+    }
+
+    [Fact]
+    public void PhotoListFromTheTextFileDrawsFourPairsARowAndATapLoadsTheLoadingScreen()
+    {
+        Program.Start("PhotoList");
+        Assert.Equal(12, Engine.Draws.Count);
+        Assert.Equal(new GUI.Draw("button", "Photo 1", new Rect(30, 157.5f, 255, 255), 0), Engine.Draws[0]);
+        Assert.Equal(new GUI.Draw("label", "Boy", new Rect(30, 412.5f, 255, 255), 0), Engine.Draws[1]);
+        Assert.Equal(new Rect(795, 157.5f, 255, 255), Engine.Draws[6].rect);
+        Assert.Equal(new Rect(30, 540, 255, 255), Engine.Draws[8].rect);
+
+        Program.Do("tap 100 200");
+        Program.Do("frames 1");
+        Assert.Equal(1, Printed("level: loaded LoadingScene"));
+    }
+
+    [Fact]
+    public void PhotoListFromThePhpPageDrawsTheDownloadedPairsAndNothingWhenItFails()
+    {
+        var free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        int port = ((IPEndPoint)free.LocalEndpoint).Port;
+        free.Stop();
+        var proxy = HttpClient.DefaultProxy;
+        HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
+        try
+        {
+            using (SelfieDb.Serve(port))
+            {
+                Program.Start("PhotoListPHP");
+                Assert.Empty(Engine.Draws);
+                Program.Do("frames 1");
+                Assert.Equal(10, Engine.Draws.Count);
+                Assert.Equal(new GUI.Draw("label", "Anna", new Rect(30, 412.5f, 255, 255), 0), Engine.Draws[1]);
+                Assert.Equal(new GUI.Draw("button", "Selfie 5", new Rect(30, 540, 255, 255), 0), Engine.Draws[8]);
+                Program.Do("tap 100 200");
+                Program.Do("frames 1");
+                Assert.Equal(1, Printed("level: loaded LoadingScene"));
+            }
+            Program.Start("PhotoListPHP");
+            Program.Do("frames 2");
+            Assert.Empty(Engine.Draws);
+        }
+        finally
+        {
+            HttpClient.DefaultProxy = proxy;
+        }
     }
 }

@@ -38,7 +38,7 @@ public class getmytxtdata : MonoBehaviour
 			if(i%2==0)
 			{ 	
 				if (GUI.Button(new Rect(iconWidth*num+30.0f,iconWidth*(j-1)+30.0f+labelHeight*j,iconWidth,iconWidth),""+datarr[i])){
-					Application.LoadLevel("3-LoadingScene");
+					Application.LoadLevel("LoadingScene");
 				}
 				
 				GUI.Label(new Rect(iconWidth*num+30.0f,iconWidth*j+30.0f+labelHeight*j,iconWidth,iconWidth), ""+datarr[i+1]);

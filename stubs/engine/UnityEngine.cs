@@ -31,15 +31,17 @@ namespace UnityEngine
         {
             Draws.Clear();
             if (pendingLevel != null) LoadPending();
+            // null and WWW resume on the frame after the one that yielded them
+            var earlier = coroutines.ToList();
             var fresh = Components().Where(c => !started.Contains(c)).ToList();
             started.UnionWith(fresh);
             foreach (var c in fresh) Call(c, "Awake");
             foreach (var c in fresh)
                 if (Call(c, "Start") is IEnumerator e) ((MonoBehaviour)c).StartCoroutine(e);
             foreach (var c in Components()) Call(c, "Update");
-            Resume(w => w == null || w is WWW);
+            Resume(earlier, w => w == null || w is WWW);
             foreach (var c in Components()) Call(c, "OnGUI");
-            Resume(w => w is WaitForEndOfFrame);
+            Resume(coroutines, w => w is WaitForEndOfFrame);
             Tap = null;
             Input.touches = new Touch[0];
             Time.frameCount++;
@@ -71,9 +73,9 @@ namespace UnityEngine
             if (routine.MoveNext()) coroutines.Add(routine);
         }
 
-        static void Resume(Func<object, bool> due)
+        static void Resume(List<IEnumerator> among, Func<object, bool> due)
         {
-            foreach (var routine in coroutines.Where(r => due(r.Current)).ToList())
+            foreach (var routine in among.Where(r => coroutines.Contains(r) && due(r.Current)).ToList())
             {
                 coroutines.Remove(routine);
                 Run(routine);
