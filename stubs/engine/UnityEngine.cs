@@ -37,7 +37,7 @@ namespace UnityEngine
             started.UnionWith(fresh);
             foreach (var c in fresh) Call(c, "Awake");
             foreach (var c in fresh)
-                if (Call(c, "Start") is IEnumerator e) ((MonoBehaviour)c).StartCoroutine(e);
+                if (Call(c, "Start") is IEnumerator e) Run(e);
             foreach (var c in Components()) Call(c, "Update");
             Resume(earlier, w => w == null || w is WWW);
             foreach (var c in Components()) Call(c, "OnGUI");
@@ -148,14 +148,9 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public Coroutine StartCoroutine(IEnumerator routine)
-        {
-            Engine.Run(routine);
-            return new Coroutine();
-        }
+        public void StartCoroutine(IEnumerator routine) => Engine.Run(routine);
     }
 
-    public class Coroutine { }
     public class WaitForEndOfFrame { }
 
     public class GUISkin : Object { }
@@ -212,7 +207,6 @@ namespace UnityEngine
     {
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0}, {1})", x, y);
     }
 
     public struct Vector3
@@ -298,7 +292,7 @@ namespace UnityEngine
         }
     }
 
-    public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+    public enum ScaleMode { StretchToFill }
 
     public static class GUI
     {
