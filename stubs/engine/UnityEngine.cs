@@ -308,9 +308,7 @@ namespace UnityEngine
             return Engine.Tap.HasValue && rect.Contains(Engine.Tap.Value);
         }
 
-        public static void DrawTexture(Rect position, Texture image) => Record("texture", image?.name, position);
-
-        public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect) =>
+        public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode = ScaleMode.StretchToFill, bool alphaBlend = true, float imageAspect = 0) =>
             Record("texture", image?.name, position);
 
         public static bool Button(Rect position, Texture image) => Record("button", image?.name, position);
@@ -373,7 +371,6 @@ namespace UnityEngine
         public bool Play(string animation)
         {
             clip = animation;
-            _ = this[animation];
             Console.WriteLine("animation: " + name + " plays " + animation);
             return true;
         }
@@ -386,7 +383,8 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            try { text = new HttpClient { Timeout = TimeSpan.FromSeconds(10) }.GetStringAsync(url).GetAwaiter().GetResult(); }
+            using var client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+            try { text = client.GetStringAsync(url).GetAwaiter().GetResult(); }
             catch (Exception e) when (e is HttpRequestException || e is TaskCanceledException) { }
         }
     }
