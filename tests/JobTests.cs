@@ -94,7 +94,7 @@ public class JobTests
     {
         Program.Start("U5-VirtualButtons");
         Program.Do("tap 700 1800");
-        Assert.Contains("camera: stopped\ncamera: CAMERA_FRONT\ncamera: started\n", output.ToString());
+        Assert.Contains("camera: stopped\ncamera: deinitialised\ncamera: CAMERA_FRONT\ncamera: started\n", output.ToString());
         Assert.Equal(CameraDevice.CameraDirection.CAMERA_FRONT, CameraDevice.Instance.Direction);
         Program.Do("tap 700 1800");
         Assert.Equal(CameraDevice.CameraDirection.CAMERA_BACK, CameraDevice.Instance.Direction);
@@ -126,13 +126,14 @@ public class JobTests
         Program.Do("touch 100 100 30 0");
         Assert.Equal(-30 * 5 / 60.0, Math.Asin(boy.localRotation.y) * 360 / Math.PI, 4);
 
+        // A pinch shrinks and a spread grows, whichever finger is lower.
         Program.Do("touch 100 100 10 0 200 300 -10 0");
         Assert.Equal("0.6 0.6 0.6", Scale());
-        Program.Do("touch 100 100 10 0 200 100 -10 0");
+        Program.Do("touch 100 100 10 0 100 300 -10 0");
         Assert.Equal("0.6 0.6 0.6", Scale());
-        Program.Do("touch 100 300 10 0 200 100 -10 0");
+        Program.Do("touch 200 100 10 0 100 300 -10 0");
         Assert.Equal("1 1 1", Scale());
-        Program.Do("touch 100 300 100 0 200 100 0 0");
+        Program.Do("touch 100 300 -100 0 200 100 0 0");
         Assert.Equal("1.8 1.8 1.8", Scale());
         Program.Do("touch 100 100 100 0 200 300 0 0");
         Assert.Equal("0.4 0.4 0.4", Scale());
@@ -148,7 +149,12 @@ public class JobTests
         Assert.Equal(new Rect(795, 157.5f, 255, 255), Engine.Draws[6].rect);
         Assert.Equal(new Rect(30, 540, 255, 255), Engine.Draws[8].rect);
 
-        Program.Do("tap 100 200");
+        // Turned to landscape, the four columns fill the new width.
+        Screen.SetResolution(1920, 1080, true);
+        Program.Do("frames 1");
+        Assert.Equal(new Rect(30, 262.5f, 465, 465), Engine.Draws[0].rect);
+
+        Program.Do("tap 100 300");
         Program.Do("frames 1");
         Assert.Equal(1, Printed("level: loaded LoadingScene"));
     }
@@ -172,7 +178,10 @@ public class JobTests
                 Assert.Equal(10, Engine.Draws.Count);
                 Assert.Equal(new GUI.Draw("label", "Anna", new Rect(30, 412.5f, 255, 255), 0), Engine.Draws[1]);
                 Assert.Equal(new GUI.Draw("button", "Selfie 5", new Rect(30, 540, 255, 255), 0), Engine.Draws[8]);
-                Program.Do("tap 100 200");
+                Screen.SetResolution(1920, 1080, true);
+                Program.Do("frames 1");
+                Assert.Equal(new Rect(30, 262.5f, 465, 465), Engine.Draws[0].rect);
+                Program.Do("tap 100 300");
                 Program.Do("frames 1");
                 Assert.Equal(1, Printed("level: loaded LoadingScene"));
             }

@@ -35,17 +35,17 @@ public class fingeroll : MonoBehaviour
         Touch touchZero = Input.GetTouch(0);
         Touch touchOne = Input.GetTouch(1);
  
-        // Scale depending on which finger is lower on the screen.
-        if(touchZero.position.y < touchOne.position.y) {   
-        // Fingers moving apart sideways give a positive difference when the lower finger is on the
+        // Scale depending on which finger is on the left of the screen.
+        if(touchZero.position.x < touchOne.position.x) {   
+        // Fingers moving apart sideways give a negative difference when the first finger is on the
         // left, so subtracting makes spreading enlarge the object. At the default scaleFactor of
         // 50, a 25 px difference changes each axis by 0.5.
         transform.localScale = new Vector3(transform.localScale.x -(touchZero.deltaPosition.x - touchOne.deltaPosition.x)/scaleFactor,transform.localScale.y -(touchZero.deltaPosition.x - touchOne.deltaPosition.x)/scaleFactor,transform.localScale.z -(touchZero.deltaPosition.x - touchOne.deltaPosition.x)/scaleFactor);                  
           
         }
- 		// This mirrors the branch above for when the lower finger is on the right. If both fingers
- 		// share the same y, neither branch runs and the scale is unchanged.
- 		if(touchZero.position.y > touchOne.position.y) {   
+ 		// This mirrors the branch above for when the first finger is on the right. If both fingers
+ 		// share the same x, neither branch runs and the scale is unchanged.
+ 		if(touchZero.position.x > touchOne.position.x) {   
         transform.localScale = new Vector3(transform.localScale.x +(touchZero.deltaPosition.x - touchOne.deltaPosition.x)/scaleFactor,transform.localScale.y +(touchZero.deltaPosition.x - touchOne.deltaPosition.x)/scaleFactor,transform.localScale.z +(touchZero.deltaPosition.x - touchOne.deltaPosition.x)/scaleFactor);                  
           
         }

@@ -26,11 +26,17 @@ public class SelfieMenuManager : MonoBehaviour {
 
 	void Start() 
 	{
-		// Handlers are added here and never removed in this class.
+		// Handlers are added here and removed in OnDestroy.
 		ScreenshotManager.ScreenshotFinishedSaving += ScreenshotSaved;
 		ScreenshotManager.ImageFinishedSaving += ImageAssetSaved;
 		hideGUI = false;
 		mUISkin = Resources.Load("UserInterface/AM_Skins") as GUISkin;
+	}
+
+	void OnDestroy()
+	{
+		ScreenshotManager.ScreenshotFinishedSaving -= ScreenshotSaved;
+		ScreenshotManager.ImageFinishedSaving -= ImageAssetSaved;
 	}
 	
 	void OnGUI(){
@@ -43,14 +49,16 @@ public class SelfieMenuManager : MonoBehaviour {
 
 				if ( camDir )
 				{
-					// The camera is stopped before Init with the new direction and started again
-					// afterwards.
+					// The camera is stopped and de-initialised before Init with the new direction and
+					// started again afterwards.
 					Vuforia.CameraDevice.Instance.Stop();
+					Vuforia.CameraDevice.Instance.Deinit();
 					Vuforia.CameraDevice.Instance.Init(Vuforia.CameraDevice.CameraDirection.CAMERA_FRONT); 
 					camDir = false;
 					Vuforia.CameraDevice.Instance.Start();
 				}else{
 					Vuforia.CameraDevice.Instance.Stop();		
+					Vuforia.CameraDevice.Instance.Deinit();
 					Vuforia.CameraDevice.Instance.Init(Vuforia.CameraDevice.CameraDirection.CAMERA_BACK); 
 					camDir = true;
 					Vuforia.CameraDevice.Instance.Start();

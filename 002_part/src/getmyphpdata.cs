@@ -16,7 +16,7 @@ public class getmyphpdata : MonoBehaviour
 	/// <summary>
 	/// Four columns fit the screen width after a 30-pixel margin on each side.
 	/// </summary>
-	private float iconWidth = (Screen.width-2.0f*30.0f)/4.0f;
+	private float iconWidth;
 	private float labelHeight;
 
  
@@ -26,7 +26,9 @@ public class getmyphpdata : MonoBehaviour
  		dataURL = URL+dataURL;
 		WWW datawww= new WWW(dataURL);
 		yield return datawww;
-		datastring = datawww.text;	
+		// A failed download leaves the list empty rather than showing its error text as entries.
+		datastring = string.IsNullOrEmpty(datawww.error) ? datawww.text : "";
+		datawww.Dispose();
 		// Data is a flat list of alternating button text and label text separated by semicolons.
 		datarr=datastring.Split(";"[0]);
 	}
@@ -40,6 +42,7 @@ public class getmyphpdata : MonoBehaviour
 		int num=0;
 		int j = 0;
 		
+		iconWidth = (Screen.width-2.0f*30.0f)/4.0f;
 		labelHeight=iconWidth/2; //half of iconWidth
 
 		// The last element is skipped because a trailing separator leaves an empty entry, and i+1

@@ -9,7 +9,7 @@ public class getmytxtdata : MonoBehaviour
 	private string [] datarr;
 	private GUISkin mUISkin;
 	
-	private float iconWidth = (Screen.width-2.0f*30.0f)/4.0f;
+	private float iconWidth;
 	private float labelHeight;
  	
 
@@ -26,6 +26,7 @@ public class getmytxtdata : MonoBehaviour
 		int num=0;
 		int j = 0;
 		
+		iconWidth = (Screen.width-2.0f*30.0f)/4.0f;
 		labelHeight=iconWidth/2; //half of iconWidth
 		
 		// Four pairs per row; the label sits below its button, half an icon tall.

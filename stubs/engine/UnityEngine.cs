@@ -56,6 +56,7 @@ namespace UnityEngine
                 Console.WriteLine("level: no scene named " + name);
                 return;
             }
+            foreach (var c in Components()) Call(c, "OnDestroy");
             objects = new List<GameObject>();
             coroutines.Clear();
             started.Clear();
@@ -376,17 +377,25 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Downloads its URL at once; text is "" when that fails.</summary>
-    public class WWW
+    /// <summary>Downloads its URL at once: text is what the server sent, error is null unless that failed.</summary>
+    public class WWW : IDisposable
     {
-        public readonly string text = "";
+        public readonly string text = "", error;
 
         public WWW(string url)
         {
             using var client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
-            try { text = client.GetStringAsync(url).GetAwaiter().GetResult(); }
-            catch (Exception e) when (e is HttpRequestException || e is TaskCanceledException) { }
+            try
+            {
+                using var response = client.GetAsync(url).GetAwaiter().GetResult();
+                text = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
+                if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
+            }
+            catch (Exception e) when (e is HttpRequestException || e is TaskCanceledException) { error = e.Message; }
         }
+
+        // Nothing is held once the constructor returns.
+        public void Dispose() { }
     }
 
     public static class Debug

@@ -68,16 +68,28 @@ namespace Vuforia
         public static CameraDevice Instance { get; } = new CameraDevice();
         public CameraDirection Direction { get; private set; } = CameraDirection.CAMERA_BACK;
         public bool Running { get; private set; } = true;
+        bool initialised = true;
 
+        // As on the device, an initialised camera must be de-initialised before Init takes a new direction.
         public bool Init(CameraDirection direction)
         {
+            if (initialised) return false;
+            initialised = true;
             Direction = direction;
             Console.WriteLine("camera: " + direction);
             return true;
         }
 
+        public bool Deinit()
+        {
+            initialised = false;
+            Console.WriteLine("camera: deinitialised");
+            return true;
+        }
+
         public bool Start()
         {
+            if (!initialised) return false;
             Running = true;
             Console.WriteLine("camera: started");
             return true;
