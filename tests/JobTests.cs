@@ -149,11 +149,15 @@ public class JobTests
         Assert.Equal(new Rect(795, 157.5f, 255, 255), Engine.Draws[6].rect);
         Assert.Equal(new Rect(30, 540, 255, 255), Engine.Draws[8].rect);
 
-        // Turned to landscape, the four columns fill the new width.
+        LandscapeLayoutAndATapOnTheFirstButton();
+    }
+
+    /// <summary>Turned to landscape, the four columns fill the new width; the first button loads the loading screen.</summary>
+    void LandscapeLayoutAndATapOnTheFirstButton()
+    {
         Screen.SetResolution(1920, 1080, true);
         Program.Do("frames 1");
         Assert.Equal(new Rect(30, 262.5f, 465, 465), Engine.Draws[0].rect);
-
         Program.Do("tap 100 300");
         Program.Do("frames 1");
         Assert.Equal(1, Printed("level: loaded LoadingScene"));
@@ -178,12 +182,7 @@ public class JobTests
                 Assert.Equal(10, Engine.Draws.Count);
                 Assert.Equal(new GUI.Draw("label", "Anna", new Rect(30, 412.5f, 255, 255), 0), Engine.Draws[1]);
                 Assert.Equal(new GUI.Draw("button", "Selfie 5", new Rect(30, 540, 255, 255), 0), Engine.Draws[8]);
-                Screen.SetResolution(1920, 1080, true);
-                Program.Do("frames 1");
-                Assert.Equal(new Rect(30, 262.5f, 465, 465), Engine.Draws[0].rect);
-                Program.Do("tap 100 300");
-                Program.Do("frames 1");
-                Assert.Equal(1, Printed("level: loaded LoadingScene"));
+                LandscapeLayoutAndATapOnTheFirstButton();
             }
             Program.Start("PhotoListPHP");
             Program.Do("frames 2");
