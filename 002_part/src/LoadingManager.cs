@@ -45,11 +45,11 @@ public class LoadingManager : MonoBehaviour
 		Matrix4x4 svMatrix = GUI.matrix;
 
 		// Angle grows 4 degrees per frame, so the spinner turns once every 90 frames.
-		float Room = Time.frameCount * 4; 
+		float angle = Time.frameCount * 4; 
 		Rect AMpos = new Rect(Screen.width / 2f - Spinner.width / 2f, Screen.height / 2f - Spinner.height / 2f, Spinner.width,Spinner.height); 
 		
 		// rotate around pivot
-		GUIUtility.RotateAroundPivot(Room, AMpos.center);
+		GUIUtility.RotateAroundPivot(angle, AMpos.center);
 		
 		GUI.DrawTexture(AMpos,Spinner);
 		// Restoring the saved matrix keeps the rotation from affecting later GUI drawing.

@@ -21,7 +21,7 @@ public class SelfieMenuManager : MonoBehaviour {
 	/// <summary>
 	/// True means the back camera is active; each press toggles to the other direction.
 	/// </summary>
-	private bool  camDir = true;
+	private bool  backCamera = true;
 
 
 	void Start() 
@@ -47,20 +47,20 @@ public class SelfieMenuManager : MonoBehaviour {
 		{
 			if (GUI.Button(new Rect(Screen.width-(iconWidth*0.8f*2.5f),Screen.height-(iconWidth*0.8f),iconWidth*0.8f,iconWidth*0.8f),iconRotate)){
 
-				if ( camDir )
+				if ( backCamera )
 				{
 					// The camera is stopped and de-initialised before Init with the new direction and
 					// started again afterwards.
 					Vuforia.CameraDevice.Instance.Stop();
 					Vuforia.CameraDevice.Instance.Deinit();
 					Vuforia.CameraDevice.Instance.Init(Vuforia.CameraDevice.CameraDirection.CAMERA_FRONT); 
-					camDir = false;
+					backCamera = false;
 					Vuforia.CameraDevice.Instance.Start();
 				}else{
 					Vuforia.CameraDevice.Instance.Stop();		
 					Vuforia.CameraDevice.Instance.Deinit();
 					Vuforia.CameraDevice.Instance.Init(Vuforia.CameraDevice.CameraDirection.CAMERA_BACK); 
-					camDir = true;
+					backCamera = true;
 					Vuforia.CameraDevice.Instance.Start();
 				}
 			}
