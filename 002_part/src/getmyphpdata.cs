@@ -39,8 +39,8 @@ public class getmyphpdata : MonoBehaviour
 		// Nothing is drawn until the download finishes and the list is filled.
 		if (datarr == null) return;
 
-		int num=0;
-		int j = 0;
+		int column=0;
+		int row = 0;
 		
 		iconWidth = (Screen.width-2.0f*30.0f)/4.0f;
 		labelHeight=iconWidth/2; //half of iconWidth
@@ -51,18 +51,18 @@ public class getmyphpdata : MonoBehaviour
 		
 			// Every 8 entries (4 pairs) start a new row, so rows hold four buttons.
 			if(i%8==0){ 
-				j++; 
-				num=0; 
+				row++; 
+				column=0; 
 			}
 			if(i%2==0)
 			{ 
-				if (GUI.Button(new Rect(iconWidth*num+30.0f,iconWidth*(j-1)+30.0f+labelHeight*j,iconWidth,iconWidth),""+datarr[i])){
+				if (GUI.Button(new Rect(iconWidth*column+30.0f,iconWidth*(row-1)+30.0f+labelHeight*row,iconWidth,iconWidth),""+datarr[i])){
 					Application.LoadLevel("LoadingScene");
 				}
 					
-				GUI.Label(new Rect(iconWidth*num+30.0f,iconWidth*j+30.0f+labelHeight*j,iconWidth,iconWidth), ""+datarr[i+1]);
+				GUI.Label(new Rect(iconWidth*column+30.0f,iconWidth*row+30.0f+labelHeight*row,iconWidth,iconWidth), ""+datarr[i+1]);
 				
-				num++;
+				column++;
 			}
 		}
 	}

@@ -23,8 +23,8 @@ public class getmytxtdata : MonoBehaviour
 	void OnGUI(){
 		GUI.skin = mUISkin;
 		
-		int num=0;
-		int j = 0;
+		int column=0;
+		int row = 0;
 		
 		iconWidth = (Screen.width-2.0f*30.0f)/4.0f;
 		labelHeight=iconWidth/2; //half of iconWidth
@@ -33,18 +33,18 @@ public class getmytxtdata : MonoBehaviour
 		for(int i =0;i<datarr.Length-1;i++){
 			
 			if(i%8==0){ 
-				j++; 
-				num=0; 
+				row++; 
+				column=0; 
 			}
 			if(i%2==0)
 			{ 	
-				if (GUI.Button(new Rect(iconWidth*num+30.0f,iconWidth*(j-1)+30.0f+labelHeight*j,iconWidth,iconWidth),""+datarr[i])){
+				if (GUI.Button(new Rect(iconWidth*column+30.0f,iconWidth*(row-1)+30.0f+labelHeight*row,iconWidth,iconWidth),""+datarr[i])){
 					Application.LoadLevel("LoadingScene");
 				}
 				
-				GUI.Label(new Rect(iconWidth*num+30.0f,iconWidth*j+30.0f+labelHeight*j,iconWidth,iconWidth), ""+datarr[i+1]);
+				GUI.Label(new Rect(iconWidth*column+30.0f,iconWidth*row+30.0f+labelHeight*row,iconWidth,iconWidth), ""+datarr[i+1]);
 
-				num++;
+				column++;
 			}
 		}
 	}
