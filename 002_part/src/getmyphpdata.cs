@@ -30,7 +30,7 @@ public class getmyphpdata : MonoBehaviour
 		datastring = string.IsNullOrEmpty(datawww.error) ? datawww.text : "";
 		datawww.Dispose();
 		// Data is a flat list of alternating button text and label text separated by semicolons.
-		datarr=datastring.Split(";"[0]);
+		datarr=datastring.Split(';');
 	}
 
 	void OnGUI(){
@@ -56,11 +56,11 @@ public class getmyphpdata : MonoBehaviour
 			}
 			if(i%2==0)
 			{ 
-				if (GUI.Button(new Rect(iconWidth*column+30.0f,iconWidth*(row-1)+30.0f+labelHeight*row,iconWidth,iconWidth),""+datarr[i])){
+				if (GUI.Button(new Rect(iconWidth*column+30.0f,iconWidth*(row-1)+30.0f+labelHeight*row,iconWidth,iconWidth),datarr[i])){
 					Application.LoadLevel("LoadingScene");
 				}
 					
-				GUI.Label(new Rect(iconWidth*column+30.0f,iconWidth*row+30.0f+labelHeight*row,iconWidth,iconWidth), ""+datarr[i+1]);
+				GUI.Label(new Rect(iconWidth*column+30.0f,iconWidth*row+30.0f+labelHeight*row,iconWidth,iconWidth), datarr[i+1]);
 				
 				column++;
 			}

@@ -17,7 +17,7 @@ public class getmytxtdata : MonoBehaviour
 	{
 		mUISkin = Resources.Load("UserInterface/ButtonSkins") as GUISkin;
 		// Same layout as the PHP version: alternating button and label text, semicolon separated.
-		datarr=asset.text.Split(";"[0]);
+		datarr=asset.text.Split(';');
 	}
 	
 	void OnGUI(){
@@ -38,11 +38,11 @@ public class getmytxtdata : MonoBehaviour
 			}
 			if(i%2==0)
 			{ 	
-				if (GUI.Button(new Rect(iconWidth*column+30.0f,iconWidth*(row-1)+30.0f+labelHeight*row,iconWidth,iconWidth),""+datarr[i])){
+				if (GUI.Button(new Rect(iconWidth*column+30.0f,iconWidth*(row-1)+30.0f+labelHeight*row,iconWidth,iconWidth),datarr[i])){
 					Application.LoadLevel("LoadingScene");
 				}
 				
-				GUI.Label(new Rect(iconWidth*column+30.0f,iconWidth*row+30.0f+labelHeight*row,iconWidth,iconWidth), ""+datarr[i+1]);
+				GUI.Label(new Rect(iconWidth*column+30.0f,iconWidth*row+30.0f+labelHeight*row,iconWidth,iconWidth), datarr[i+1]);
 
 				column++;
 			}
