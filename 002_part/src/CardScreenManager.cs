@@ -30,7 +30,7 @@ public class CardScreenManager : MonoBehaviour {
 		GUI.DrawTexture(new Rect(0,0, Screen.width,Screen.height),AMlogoBG, ScaleMode.StretchToFill,true,1);
 		
 		// Button is two icon widths wide and one tall, centred horizontally; with a 1080-wide
-		// screen iconWidth is 270, so the button spans 540 to 1620 minus 270, i.e. x 270 to 810.
+		// screen iconWidth is 270, so the button spans x 270 to 810.
 		if (GUI.Button(new Rect(Screen.width/2-(iconWidth),Screen.height/2-(iconWidth*0.9f),iconWidth*2,iconWidth), AMBtn1)) {	
 			PlayerPrefs.SetString("ScanARID",ABF_sID);
 			// LoadingManager reads this static to decide which scene to load next.
