@@ -11,12 +11,12 @@ using Xunit;
 // The engine stand-in is static: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each job through the example's scenes and commands, as the program runs it.</summary>
-public class JobTests
+/// <summary>What the app does, through the example's scenes and commands, as the program runs it.</summary>
+public class SceneTests
 {
     readonly StringWriter output = new StringWriter();
 
-    public JobTests() => Console.SetOut(output);
+    public SceneTests() => Console.SetOut(output);
 
     int Printed(string line) => output.ToString().Split('\n').Count(l => l.TrimEnd() == line);
 
